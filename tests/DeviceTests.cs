@@ -82,11 +82,7 @@ namespace PDSA_Socket.Tests {
 			Connect(m_Device.Port);
 			Assert.True(Until(() => Received().Length == 2));
 			Assert.Equal(new[] { "ADRS 0", "MONDSP 0" }, Received());
-			Assert.True(Find<Button>(m_Form, "CommandDevCloseBt").Enabled);
-			Assert.True(Find<GroupBox>(m_Form, "groupBoxOutput").Enabled);
-			Assert.True(Find<GroupBox>(m_Form, "groupBoxSend").Enabled);
-			Assert.True(Find<Button>(m_Form, "CommandRatedBt").Enabled);
-			Assert.False(Find<Button>(m_Form, "CommandDevOpenBt").Enabled);
+			AssertConnected(m_Form, true);
 		}
 
 		[Fact]
@@ -98,8 +94,7 @@ namespace PDSA_Socket.Tests {
 			unused.Stop();
 			Connect(port);
 			Assert.Equal(" Connect Error", Find<Label>(m_Form, "LabelReciveWork").Text);
-			Assert.True(Find<Button>(m_Form, "CommandDevOpenBt").Enabled);
-			Assert.False(Find<Button>(m_Form, "CommandDevCloseBt").Enabled);
+			AssertConnected(m_Form, false);
 		}
 
 		[Fact]
@@ -164,10 +159,7 @@ namespace PDSA_Socket.Tests {
 			Find<Button>(m_Form, "CommandDevCloseBt").PerformClick();
 			Assert.True(Until(() => Received().Length == 3));
 			Assert.Equal("GTL", Received()[2]);
-			Assert.True(Find<Button>(m_Form, "CommandDevOpenBt").Enabled);
-			Assert.False(Find<Button>(m_Form, "CommandDevCloseBt").Enabled);
-			Assert.False(Find<GroupBox>(m_Form, "groupBoxOutput").Enabled);
-			Assert.False(Find<GroupBox>(m_Form, "groupBoxSend").Enabled);
+			AssertConnected(m_Form, false);
 		}
 
 		[Fact]

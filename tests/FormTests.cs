@@ -30,6 +30,17 @@ namespace PDSA_Socket.Tests {
 			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
 		}
 
+		// Connected: CLOSE and the device buttons usable, OPEN not; at start the other way round.
+		internal static void AssertConnected(Form form, bool connected)
+		{
+			Assert.Equal(!connected, Find<Button>(form, "CommandDevOpenBt").Enabled);
+			Assert.Equal(connected, Find<Button>(form, "CommandDevCloseBt").Enabled);
+			Assert.Equal(connected, Find<GroupBox>(form, "groupBoxOutput").Enabled);
+			Assert.Equal(connected, Find<GroupBox>(form, "groupBoxSend").Enabled);
+			Assert.Equal(connected, Find<Button>(form, "CommandRatedBt").Enabled);
+			Assert.Equal(connected, Find<Button>(form, "CommandRemOffBt").Enabled);
+		}
+
 		private static readonly String SettingsFile = Path.Combine(Path.GetDirectoryName(typeof(PDSA_Socket).Assembly.Location), "PDSA_Socket.txt");
 
 		private static String Address(Form form)
@@ -43,13 +54,9 @@ namespace PDSA_Socket.Tests {
 		public void StartLeavesOnlyConnectSaveAndClearUsable()
 		{
 			using (PDSA_Socket form = Open()) {
-				Assert.True(Find<Button>(form, "CommandDevOpenBt").Enabled);
+				AssertConnected(form, false);
 				Assert.True(Find<Button>(form, "CommandSaveBt").Enabled);
 				Assert.True(Find<Button>(form, "CommandClearBt").Enabled);
-				Assert.False(Find<Button>(form, "CommandDevCloseBt").Enabled);
-				Assert.False(Find<GroupBox>(form, "groupBoxOutput").Enabled);
-				Assert.False(Find<GroupBox>(form, "groupBoxSend").Enabled);
-				Assert.False(Find<Button>(form, "CommandRemOffBt").Enabled);
 			}
 		}
 
