@@ -18,6 +18,7 @@ namespace PDSA_Socket {
 		// SOCKET通信管理用
 		private TcpClient				m_TcpClient;
 		private NetworkStream 			m_NetworkStream;
+		private Decoder					m_RcvDecoder = Encoding.GetEncoding(932).GetDecoder();
 
 		// IP、Portファイル保存用ファイル名
 		private String					m_IpFileName;
@@ -681,6 +682,7 @@ namespace PDSA_Socket {
 					 // cleared below anyway.
 					 SendDataSet( false, "ADRS 0" );              // SOCKET送信(内部処理メッセージ有り)
 					 SendDataSet( false, "MONDSP 0" );            // SOCKET送信(内部処理メッセージ有り)
+					 if (m_TcpClient == null) return;             // a failed send has closed the socket
 					 PDSA_CommButtonEnable(1);
 					 this.Refresh();
 					 System.Threading.Thread.Sleep(100);
@@ -924,6 +926,7 @@ namespace PDSA_Socket {
 			}
 			catch(Exception) {
 				PDSA_CommButtonEnable(0);
+				if( m_TcpClient != null ) m_TcpClient.Close();
 				m_NetworkStream = null;
 				m_TcpClient = null;
 			}
@@ -934,9 +937,9 @@ namespace PDSA_Socket {
 	//Socket通信クローズ
 	private void SocketClose() {
 			try {
-				// With a null client this throws, and the catch still clears both fields, so
+				// A lost connection is closed too. Both fields are cleared either way, so
 				// repeated closes are harmless.
-				if( m_TcpClient.Connected == true ) {
+				if( m_TcpClient != null ) {
 					m_NetworkStream.Close();
 					m_TcpClient.Close();
 				}
@@ -960,7 +963,16 @@ namespace PDSA_Socket {
 			if( 0 < buf.Length ) {
 				// ASCII encoding turns any non-ASCII character in typed text into '?'.
 				SendBytes = System.Text.Encoding.ASCII.GetBytes( buf );
-				m_NetworkStream.Write( SendBytes, 0, SendBytes.Length );
+				try {
+					m_NetworkStream.Write( SendBytes, 0, SendBytes.Length );
+				}
+				catch(Exception) {
+					// The connection is lost: close it and return the buttons to their state at start.
+					LabelReciveWork.Text = " Connect Error";
+					timerSocket.Enabled = false;
+					SocketClose();
+					PDSA_CommButtonEnable(0);
+				}
 			}
 		}
 
@@ -991,7 +1003,8 @@ namespace PDSA_Socket {
 						}
 					} else {
 						HexBytes[0] = RcvBytes[i];
-						LabelReciveWork.Text = LabelReciveWork.Text + Encoding.GetEncoding(932).GetString(HexBytes);
+						char[] RcvChars = new char[ 2 ];	// a two-byte character is held until its second byte
+						LabelReciveWork.Text = LabelReciveWork.Text + new String( RcvChars, 0, m_RcvDecoder.GetChars( HexBytes, 0, 1, RcvChars, 0 ) );
 					}
 				}
 

@@ -163,6 +163,31 @@ namespace PDSA_Socket.Tests {
 		}
 
 		[Fact]
+		public void ADroppedConnectionGivesConnectErrorOnSendAndCloses()
+		{
+			TcpListener device = new TcpListener(IPAddress.Loopback, 0);
+			device.Start();
+			try {
+				Connect(((IPEndPoint)device.LocalEndpoint).Port);
+				device.AcceptTcpClient().Close();
+				for (int i = 0; i < 3; i++) {
+					Find<Button>(m_Form, "CommandOutOnBt").PerformClick();
+					Thread.Sleep(100);
+				}
+				Assert.Equal(" Connect Error", Find<Label>(m_Form, "LabelReciveWork").Text);
+				AssertConnected(m_Form, false);
+
+				Connect(((IPEndPoint)device.LocalEndpoint).Port);
+				device.AcceptTcpClient().Close();
+				Thread.Sleep(100);
+				Raise(m_Form, "OnFormClosing", new FormClosingEventArgs(CloseReason.UserClosing, false));
+			}
+			finally {
+				device.Stop();
+			}
+		}
+
+		[Fact]
 		public void ClosingTheWindowWhileConnectedSendsGtl()
 		{
 			Connect(m_Device.Port);
