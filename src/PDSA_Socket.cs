@@ -980,6 +980,7 @@ namespace PDSA_Socket {
 	private void SocketReadData() {
 			byte[] RcvBytes = null;
 			byte[] HexBytes = null;
+			char[] RcvChars = null;
 
 			//受信データ有り？
 			int RcvLen;
@@ -990,6 +991,7 @@ namespace PDSA_Socket {
 				//データ読み込み
 				RcvBytes = new byte[ RcvLen ];
 				HexBytes = new byte[ 1 ];
+				RcvChars = new char[ 2 ];	// a two-byte character is held in the decoder until its second byte
 				m_NetworkStream.Read(RcvBytes, 0, RcvLen);
 
 				// A line feed ends a reply: the text gathered so far moves into the list. Other
@@ -1003,7 +1005,6 @@ namespace PDSA_Socket {
 						}
 					} else {
 						HexBytes[0] = RcvBytes[i];
-						char[] RcvChars = new char[ 2 ];	// a two-byte character is held until its second byte
 						LabelReciveWork.Text = LabelReciveWork.Text + new String( RcvChars, 0, m_RcvDecoder.GetChars( HexBytes, 0, 1, RcvChars, 0 ) );
 					}
 				}
