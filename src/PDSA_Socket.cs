@@ -802,8 +802,7 @@ namespace PDSA_Socket {
 	// IPアドレスの制限処理
     private void TextIpAddrBx_Leave(object sender, System.EventArgs e) {
 			//0～255の数字以外は変更する。
-			TextBox m_Tb = null;
-			m_Tb = (TextBox)sender;
+			TextBox m_Tb = (TextBox)sender;
 			// An empty part becomes "0", and a value above 255 becomes "255", e.g. "300" is set to
 			// "255".
 			if( m_Tb.Text.Length == 0 ) m_Tb.Text = "0";
@@ -816,8 +815,7 @@ namespace PDSA_Socket {
 	// IPアドレスの制限処理
 	private void TextIpAddrBx_TextChanged(object sender, System.EventArgs e) {
 			//3桁以上入力された場合は、3桁に抑制する。
-			TextBox m_Tb = null;
-			m_Tb = (TextBox)sender;
+			TextBox m_Tb = (TextBox)sender;
 			// A fourth character drops the first one, e.g. "1234" becomes "234", and the caret
 			// moves back one place. The reassignment raises this event again, but the length is
 			// then 3, so it does not repeat.
@@ -861,8 +859,7 @@ namespace PDSA_Socket {
 					// A missing or unparsable port line gives 0. A value above 65535 makes the
 					// Value setter throw, and the catch then resets every field to the defaults.
 					Int32.TryParse( m_Data4, out PortVal );
-					Decimal f = (Decimal)PortVal;
-					NumericPortNoUpDown.Value = f;
+					NumericPortNoUpDown.Value = PortVal;
 				}
 			}
 			catch(Exception) {
@@ -871,17 +868,13 @@ namespace PDSA_Socket {
 				TextIpAddr1Bx.Text = "168";
 				TextIpAddr2Bx.Text = "1";
 				TextIpAddr3Bx.Text = "1";
-				Decimal f = (Decimal)10001;
-				NumericPortNoUpDown.Value = f;
+				NumericPortNoUpDown.Value = 10001;
 			}
 		}
 
 	// IP、Portファイル書き込み
 	private void IpSaveFileWrite() {
 			StreamWriter  m_StreamWriter = null;
-			
-			//例外処理のオブジェクト
-			Exception m_Error = null;
 
 			try {
 				//ファイルに書込む
@@ -892,21 +885,19 @@ namespace PDSA_Socket {
 				m_StreamWriter.Write(TextIpAddr1Bx.Text + Environment.NewLine);
 				m_StreamWriter.Write(TextIpAddr2Bx.Text + Environment.NewLine);
 				m_StreamWriter.Write(TextIpAddr3Bx.Text + Environment.NewLine);
-				decimal f = NumericPortNoUpDown.Value;
-				m_StreamWriter.Write(f.ToString() + Environment.NewLine);
+				m_StreamWriter.Write(NumericPortNoUpDown.Value.ToString() + Environment.NewLine);
 
 				m_StreamWriter.Close();
 			}
 			catch(Exception e) {
-				m_Error = e;
-				MessageBox.Show( m_Error.Message, "Write Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show( e.Message, "Write Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
 	//Socket通信オープン(成功はtrue)
 	private bool SocketOpen() {
 			bool RetVal = false;
-			String m_Buf = null;
+			String m_IpAddr = null;
 
 			//オブジェクト初期化
 			m_NetworkStream = null;
@@ -916,10 +907,9 @@ namespace PDSA_Socket {
 				m_TcpClient = new TcpClient();
 				PDSA_CommButtonEnable(2);
 				groupBoxConnect.Refresh();
-				m_Buf	= TextIpAddr0Bx.Text + "." + TextIpAddr1Bx.Text + "." + TextIpAddr2Bx.Text + "." + TextIpAddr3Bx.Text;
-				decimal f = NumericPortNoUpDown.Value;
+				m_IpAddr	= TextIpAddr0Bx.Text + "." + TextIpAddr1Bx.Text + "." + TextIpAddr2Bx.Text + "." + TextIpAddr3Bx.Text;
 				// Connect blocks the UI thread until it succeeds or fails.
-				m_TcpClient.Connect( m_Buf, (int)f );
+				m_TcpClient.Connect( m_IpAddr, (int)NumericPortNoUpDown.Value );
 				m_NetworkStream = m_TcpClient.GetStream();
 				
 				RetVal = true;
